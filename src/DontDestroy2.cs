@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class DontDestroy2 : MonoBehaviour {
+
+    private static DontDestroy2 instance = null;
+
+    public static DontDestroy2 Instance
+    {
+        get
+        {
+            return instance;
+        }
+    }
+
+    /// <summary>
+    /// Same single-surviving-instance pattern as DontDestroy, tracked separately.
+    /// </summary>
+    private void Awake()
+    {
+        if (instance != null && instance != this)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
+        else
+        {
+            instance = this;
+        }
+        DontDestroyOnLoad(this.gameObject);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; exists only as an attachable component.
+/// </summary>
+public class FirstLaunch : MonoBehaviour {
+}
