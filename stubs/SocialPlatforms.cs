@@ -1,0 +1,130 @@
+// Plain stand-in of the sign-in and score service behind Unity's Social API and Game Center (not
+// the service): the local user signs in, reported scores and achievements are kept and loaded back,
+// and the two screens print what is kept.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ILocalUser
+    {
+        bool authenticated { get; }
+        void Authenticate(Action<bool> callback);
+    }
+
+    public interface IAchievement
+    {
+        string id { get; set; }
+        double percentCompleted { get; set; }
+    }
+
+    public interface IScore
+    {
+        string leaderboardID { get; set; }
+        long value { get; set; }
+    }
+
+    public interface ILeaderboard
+    {
+        string id { get; set; }
+    }
+}
+
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+    public static class GameCenterPlatform
+    {
+        public static bool bannerShown;
+
+        public static void ShowDefaultAchievementCompletionBanner(bool value) => bannerShown = value;
+    }
+}
+
+namespace UnityEngine
+{
+    public static class Social
+    {
+        class LocalUser : ILocalUser
+        {
+            public bool authenticated { get; private set; }
+
+            public void Authenticate(Action<bool> callback)
+            {
+                authenticated = true;
+                callback(true);
+            }
+        }
+
+        class Achievement : IAchievement
+        {
+            public string id { get; set; }
+            public double percentCompleted { get; set; }
+        }
+
+        class Score : IScore
+        {
+            public string leaderboardID { get; set; }
+            public long value { get; set; }
+        }
+
+        class Leaderboard : ILeaderboard
+        {
+            public string id { get; set; }
+        }
+
+        static LocalUser user;
+        public static List<IScore> Scores;
+        public static List<IAchievement> Achievements;
+
+        internal static void Reset()
+        {
+            user = new LocalUser();
+            Scores = new List<IScore>();
+            Achievements = new List<IAchievement>();
+        }
+
+        public static ILocalUser localUser => user;
+
+        public static void LoadAchievements(Action<IAchievement[]> callback) => callback(Achievements.ToArray());
+
+        public static void LoadScores(string leaderboardID, Action<IScore[]> callback) =>
+            callback(Scores.Where(s => s.leaderboardID == leaderboardID).ToArray());
+
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            if (user.authenticated)
+            {
+                Achievements.RemoveAll(a => a.id == achievementID);
+                Achievements.Add(new Achievement { id = achievementID, percentCompleted = progress });
+                Engine.Print("achievement " + achievementID + " reported at " + progress + "%");
+            }
+            callback(user.authenticated);
+        }
+
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            if (user.authenticated)
+            {
+                Scores.Add(new Score { leaderboardID = board, value = score });
+                Engine.Print("score " + score + " reported to " + board);
+            }
+            callback(user.authenticated);
+        }
+
+        public static ILeaderboard CreateLeaderboard() => new Leaderboard();
+
+        public static void ShowLeaderboardUI()
+        {
+            Engine.Print("leaderboard screen: " + Scores.Count + " scores");
+            foreach (IScore s in Scores) Engine.Print("  " + s.leaderboardID + " " + s.value);
+        }
+
+        public static void ShowAchievementsUI()
+        {
+            Engine.Print("achievements screen: " + Achievements.Count + " achievements");
+            foreach (IAchievement a in Achievements) Engine.Print("  " + a.id + " " + a.percentCompleted + "%");
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh start of the game from the host, on its own saved-data folder, driven by the host's commands.
+/// </summary>
+public sealed class Play : IDisposable
+{
+    public readonly string Data;
+    int seen;
+
+    public Play(string data = null, int seed = 1)
+    {
+        Data = data ?? Directory.CreateTempSubdirectory("game-test").FullName;
+        Engine.Output = null;
+        Engine.Strict = true;
+        UnityEngine.Random.InitState(seed);
+        Host = Host.Start(Data);
+    }
+
+    public Host Host { get; }
+
+    public Play Do(string commands)
+    {
+        seen = Engine.Printed.Count;
+        foreach (string line in commands.Split('\n')) Host.Execute(line);
+        return this;
+    }
+
+    /// <summary>Lines printed by the last Do that contain the text.</summary>
+    public int Count(string text) => Engine.Printed.Skip(seen).Count(l => l.Contains(text));
+
+    public bool Saw(string text) => Count(text) > 0;
+
+    public GameObject this[string path] => Host.Find(path);
+
+    public void Dispose()
+    {
+        try { Directory.Delete(Data, true); } catch (IOException) { }
+    }
+}
