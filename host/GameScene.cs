@@ -12,7 +12,7 @@ public static class GameScene
 
     public static void Build()
     {
-        var camera = Obj("Main Camera", 0f, -16f, "MainCamera");
+        var camera = Obj("MainCamera", 0f, -16f, "MainCamera");
         camera.transform.position = new Vector3(0f, -16f, -10f);
         camera.AddComponent<Camera>().orthographicSize = 12f;
         camera.AddComponent<Animator>();

@@ -27,18 +27,26 @@ saved KEY               a saved value
 reload                  load the scene again
 quit                    end";
 
+    static Dictionary<FieldInfo, object> atLaunch;
+
     /// <summary>A fresh start of the game: a new world, the game's static state as at launch, the scene loaded.</summary>
     public static Host Start(string persistentDataPath)
     {
         Engine.Reset(persistentDataPath);
-        foreach (Type t in typeof(AppSettings).Assembly.GetTypes().Where(t => !t.IsDefined(typeof(CompilerGeneratedAttribute))))
+        if (atLaunch == null)
         {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
+            atLaunch = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(AppSettings).Assembly.GetTypes().Where(t => !t.IsDefined(typeof(CompilerGeneratedAttribute))))
+            {
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) atLaunch[f] = f.GetValue(null);
+            }
         }
+        foreach (var field in atLaunch) field.Key.SetValue(null, field.Value);
         GameScene.Build();
         Engine.Load();
+        Engine.Frame();
         return new Host();
     }
 

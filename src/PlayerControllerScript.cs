@@ -338,9 +338,8 @@ public class PlayerControllerScript : MonoBehaviour {
 
         Debug.Log("Combo count = " + SpecialController.ComboCount);
 
-        // Overwritten with the last combo, not compared to the previous best; the combo count is
-        // also paid out as coins.
-        GameStats.BestCombo = SpecialController.ComboCount;
+        // Keeps the best combo of the game; the combo count is also paid out as coins.
+        GameStats.BestCombo = Mathf.Max(GameStats.BestCombo, SpecialController.ComboCount);
         GameStats.CoinsThisGame += SpecialController.ComboCount;
 
         SpecialController.ComboCount = 0;

@@ -58,7 +58,7 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool keptOnLoad;
         internal bool isPrefab;
-        internal int bornFrame = -1;
+        internal bool fresh;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
@@ -89,7 +89,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             activeSelfValue = value;
             if (isPrefab || Engine.Loading) return;
-            if (bornFrame != Time.frameCount && (transform.parent == null || transform.parent.gameObject.activeInHierarchy))
+            if (!fresh && (transform.parent == null || transform.parent.gameObject.activeInHierarchy))
                 Engine.Print(name + (value ? " shown" : " hidden"));
             if (!was && activeInHierarchy) Engine.Activate(this);
             else if (was && !activeInHierarchy) Engine.Deactivate(this);
@@ -398,9 +398,11 @@ namespace UnityEngine
                 doomed.Remove(d);
                 DestroyNow(d.target);
             }
-            foreach (GameObject go in Scene().Where(g => g.bornFrame == Time.frameCount && g.transform.parent == null).ToList())
-                if (go.activeInHierarchy)
-                    Print(go.name + " appears at " + Format(go.transform.position));
+            foreach (GameObject go in Scene().Where(g => g.fresh).ToList())
+            {
+                go.fresh = false;
+                if (go.activeInHierarchy && go.transform.parent == null) Print(go.name + " appears at " + Format(go.transform.position));
+            }
         }
 
         public static string Format(Vector3 v) => string.Format("({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);
@@ -517,7 +519,7 @@ namespace UnityEngine
             GameObject copy = CopyTree(source, map);
             Loading = loading;
             copy.name = source.name + "(Clone)";
-            foreach (GameObject go in map.Values.OfType<GameObject>()) go.bornFrame = Loading ? -1 : Time.frameCount;
+            foreach (GameObject go in map.Values.OfType<GameObject>()) go.fresh = !Loading;
             foreach (Component c in map.Values.OfType<MonoBehaviour>()) Remap(c, map);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;

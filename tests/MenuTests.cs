@@ -9,11 +9,11 @@ public class MenuTests
     {
         using var play = new Play();
         play.Do("wait 0.5");
-        Assert.Equal(-11.2f - 2.5f, play["Fragment0"].transform.localPosition.y, 1);
+        Assert.Equal(-11.2 - 5.0 * 31 / 60, play["Fragment0"].transform.localPosition.y, 0.01);
 
         play.Do("send Menu StartGame");
         Assert.True(play.Saw("sound character_start0"));
-        Assert.True(play.Saw("PlayButton hidden") && play.Saw("Main Camera animator trigger RunGame"));
+        Assert.True(play.Saw("PlayButton hidden") && play.Saw("MainCamera animator trigger RunGame"));
         Assert.True(play.Saw("animator trigger StartRun") && play.Saw("Menu animator trigger HideMenu"));
         Assert.Equal(1, ObscuredPrefs.GetInt("gamesplayed"));
         Assert.Equal(1, ObscuredPrefs.GetInt("games_this_session"));
@@ -31,7 +31,7 @@ public class MenuTests
     {
         using var play = new Play();
         play.Do("wait 1.4");
-        Assert.Equal(-11.2f - 7f + 33.6f, play["Fragment0"].transform.localPosition.y, 1);
+        Assert.Equal(-11.2 - 5.0 * 85 / 60 + 33.6, play["Fragment0"].transform.localPosition.y, 0.01);
         play.Do("send Menu StartGame\nwait 0.1");
         Assert.Equal(play["Fragment0"].transform.localPosition.y + 5.7f, play["Gate"].transform.localPosition.y, 2);
     }
@@ -41,7 +41,7 @@ public class MenuTests
     {
         using var play = new Play();
         play.Do("wait 10.1");
-        Assert.Equal(2, play.Count("animator trigger SpecialSpin"));
+        Assert.Equal(1, play.Count("animator trigger SpecialSpin"));
         play.Do("send Menu StartGame\nwait 10.1");
         Assert.Equal(0, play.Count("animator trigger SpecialSpin"));
     }
