@@ -43,10 +43,15 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     {
         static readonly int cryptoKey = new System.Random().Next(1, int.MaxValue);
         int hiddenValue;
+        bool inited;
 
-        ObscuredInt(int value) { hiddenValue = value ^ cryptoKey; }
+        ObscuredInt(int value)
+        {
+            hiddenValue = value ^ cryptoKey;
+            inited = true;
+        }
 
-        public int GetDecrypted() => hiddenValue ^ cryptoKey;
+        public int GetDecrypted() => inited ? hiddenValue ^ cryptoKey : 0;
 
         public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
 
