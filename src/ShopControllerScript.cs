@@ -784,8 +784,7 @@ public class ShopControllerScript : MonoBehaviour
 
 			for (int i=0; i < 39; i++)
 			{
-				// Reads "upgraded" keys, while upgrades are stored as "isUpgraded" above.
-				if(ObscuredPrefs.GetBool("upgraded" + i.ToString()))
+				if(ObscuredPrefs.GetBool("isUpgraded" + i.ToString()))
 				{	
 					upgradedCharacters++;
 				}
