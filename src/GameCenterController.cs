@@ -126,9 +126,8 @@ public class GameCenterController : MonoBehaviour {
 
     public void ReportScoreTest()
     {
-        // Leaderboard IDs here are "1" and "2", not the leaderboardID fields above.
-        ReportScore(8, "1");
-        ReportScore(18, "2");
+        ReportScore(8, leaderboardIDscore);
+        ReportScore(18, leaderboardIDtotal);
 
         Debug.Log("Report Score test, score: 8, total: 18");
     }

@@ -43,6 +43,7 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 		int gamesPlayed = ObscuredPrefs.GetInt("gamesplayed");
 		ObscuredPrefs.SetInt("gamesplayed", (gamesPlayed+1));
 		ObscuredPrefs.SetInt("games_this_session", ObscuredPrefs.GetInt("games_this_session") + 1);
+		ObscuredPrefs.SetInt("gamesToRate", ObscuredPrefs.GetInt("gamesToRate") + 1);
 
 		if (playButton) { playButton.SetActive (false); }
 

@@ -61,7 +61,7 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor => false;
-        public static string persistentDataPath => Engine.dataPath;
+        public static string persistentDataPath => Directory.CreateDirectory(Engine.dataPath).FullName;
 
         /// <summary>Whether this machine has a network; a test may set it.</summary>
         public static NetworkReachability internetReachability;

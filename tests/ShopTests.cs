@@ -103,7 +103,7 @@ public class ShopTests
         Assert.False(ObscuredPrefs.GetBool("1"));
         Assert.True(play["Shop/GetNow"].activeSelf);
 
-        AppStore.Pay("om.ixbedor.mustdeliver.character1");
+        AppStore.Pay(Engine.Printed.FindLast(l => l.StartsWith("store: ")).Split(' ')[1]);
         play.Do("send Shop GetNowButton\nwait 0.05");
         Assert.True(ObscuredPrefs.GetBool("1"));
         Assert.True(play["Shop/Select"].activeSelf);
