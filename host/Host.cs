@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -47,7 +48,25 @@ quit                    end";
         GameScene.Build();
         Engine.Load();
         Engine.Frame();
-        return new Host();
+        var host = new Host();
+        host.FilesWritten();
+        return host;
+    }
+
+    Dictionary<string, DateTime> files;
+
+    /// <summary>Files the game wrote to its data folder since the last look; the first look only notes them.</summary>
+    void FilesWritten()
+    {
+        bool first = files == null;
+        files ??= new Dictionary<string, DateTime>();
+        foreach (string file in Directory.GetFiles(Application.persistentDataPath))
+        {
+            DateTime written = File.GetLastWriteTimeUtc(file);
+            if (files.TryGetValue(file, out DateTime seen) && seen == written) continue;
+            files[file] = written;
+            if (!first) Engine.Print("file written " + file);
+        }
     }
 
     /// <summary>Runs one command line; false for quit.</summary>
@@ -75,6 +94,7 @@ quit                    end";
             case "quit": return false;
             default: Engine.Print("commands:\n" + Help); break;
         }
+        FilesWritten();
         return true;
     }
 

@@ -36,8 +36,9 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 {
     public static class GameCenterPlatform
     {
-        public static bool bannerShown;
+        internal static bool bannerShown;
 
+        /// <summary>With the banner on, a completed achievement is announced on screen.</summary>
         public static void ShowDefaultAchievementCompletionBanner(bool value) => bannerShown = value;
     }
 }
@@ -83,6 +84,7 @@ namespace UnityEngine
             user = new LocalUser();
             Scores = new List<IScore>();
             Achievements = new List<IAchievement>();
+            SocialPlatforms.GameCenter.GameCenterPlatform.bannerShown = false;
         }
 
         public static ILocalUser localUser => user;
@@ -99,6 +101,7 @@ namespace UnityEngine
                 Achievements.RemoveAll(a => a.id == achievementID);
                 Achievements.Add(new Achievement { id = achievementID, percentCompleted = progress });
                 Engine.Print("achievement " + achievementID + " reported at " + progress + "%");
+                if (SocialPlatforms.GameCenter.GameCenterPlatform.bannerShown && progress >= 100.0) Engine.Print("banner: achievement " + achievementID + " completed");
             }
             callback(user.authenticated);
         }

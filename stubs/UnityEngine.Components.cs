@@ -187,11 +187,7 @@ namespace UnityEngine
         public string text
         {
             get => value;
-            set
-            {
-                if (value != this.value && !Engine.Loading) Engine.Print(gameObject.name + " text \"" + value + "\"");
-                this.value = value;
-            }
+            set => this.value = Engine.ShowText(this, this.value, value);
         }
     }
 
@@ -238,6 +234,7 @@ namespace UnityEngine
                 Array.Clear(rgb, (y * width + destX) * 3, Math.Min(width - destX, (int)source.width) * 3);
         }
 
+        /// <summary>Uploads to the graphics card in the engine; here the pixels only live in memory, which ReadPixels already changed.</summary>
         public void Apply() { }
 
         /// <summary>A PNG file: signature, IHDR, one zlib-compressed IDAT of filter-0 rows, IEND.</summary>

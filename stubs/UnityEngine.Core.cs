@@ -405,6 +405,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Prints a text that changes on screen; gives back the new text.</summary>
+        internal static string ShowText(Component c, string before, string after)
+        {
+            if (after != before && !Loading) Print(c.gameObject.name + " text \"" + after + "\"");
+            return after;
+        }
+
         public static string Format(Vector3 v) => string.Format("({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);
 
         static void CheckVisibility()

@@ -35,11 +35,7 @@ namespace UnityEngine.UI
         public string text
         {
             get => value;
-            set
-            {
-                if (value != this.value && !Engine.Loading) Engine.Print(gameObject.name + " text \"" + value + "\"");
-                this.value = value;
-            }
+            set => this.value = Engine.ShowText(this, this.value, value);
         }
     }
 

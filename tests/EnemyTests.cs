@@ -4,17 +4,10 @@ using Xunit;
 
 public class EnemyTests
 {
-    static Play Running()
-    {
-        var play = new Play();
-        play.Do("send SoundManager UnMuteSFX\nsend Menu StartGame\nwait 0.3");
-        return play;
-    }
-
     [Fact]
     public void EnemyOnEitherSideHitsOrPushesTheRunner()
     {
-        using var play = Running();
+        using var play = Play.Running();
         play.Do("contact player/HitLeft Enemy0");
         Assert.True(play.Saw("animator trigger HitLeft") && play.Saw("sound zombie_runby"));
         play.Do("wait 0.6\ncontact player/HitRight Enemy0");
@@ -28,7 +21,7 @@ public class EnemyTests
     [Fact]
     public void ContactsAreIgnoredWhileBlinkingOrOutOfTheRun()
     {
-        using var play = Running();
+        using var play = Play.Running();
         play.Do("contact player/HitLeft Enemy0\ncontact player/HitRight Enemy0");
         Assert.False(play.Saw("HitRight"));
         play.Do("wait 0.6");
@@ -41,7 +34,7 @@ public class EnemyTests
     [Fact]
     public void AtMostFiveRunBySoundsASecond()
     {
-        using var play = Running();
+        using var play = Play.Running();
         play.Do(string.Join("\n", Enumerable.Repeat("send SoundManager PlayZombieRunby", 7)));
         Assert.Equal(5, play.Count("sound zombie_runby"));
         play.Do("wait 1.05\nsend SoundManager PlayZombieRunby");

@@ -12,6 +12,7 @@ public class GameCenterTests
         Assert.Contains("Error: no achievements found", Engine.Printed);
         play.Do("send GameCenter UnlockAchievement 3\nsend GameCenter ReportScore 42 " + GameCenterController.leaderboardIDscore);
         Assert.True(play.Saw("Successfully reported achievement progress 3") && play.Saw("Reported score successfully"));
+        Assert.True(play.Saw("banner: achievement 3 completed"));
         play.Do("send GameCenter ShowLeaderboard\nsend GameCenter ShowAchievements");
         Assert.True(play.Saw("  " + GameCenterController.leaderboardIDscore + " 42") && play.Saw("  3 100%"));
         Assert.Equal(2, ObscuredPrefs.GetInt("gamecenter_visits_this_session"));

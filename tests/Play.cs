@@ -25,6 +25,14 @@ public sealed class Play : IDisposable
 
     public Host Host { get; }
 
+    /// <summary>A run started on the given skin with effects on, control already handed to the player.</summary>
+    public static Play Running(int skin = 0)
+    {
+        var play = new Play();
+        if (skin != 0) play.Do("send PlayerSpawner SelectSkin " + skin + "\nreload\nwait 0.05");
+        return play.Do("wait 1.1\nsend SoundManager UnMuteSFX\nsend Menu StartGame\nwait 0.5");
+    }
+
     public Play Do(string commands)
     {
         seen = Engine.Printed.Count;

@@ -38,7 +38,9 @@ public class RunTests
         play.Do("send Menu StartGame\nwait 0.3\ntouch 700 640\nwait 1");
         Assert.Equal(2.5f, play["player"].transform.position.x, 3);
         Assert.Equal(0f, Lean(play["player"]));
-        play.Do("apart player StartMovement\nwait 1");
+        play.Do("apart player StartMovement\nwait 0.05");
+        Assert.Equal(-15f, Lean(play["player"]), 2);
+        play.Do("wait 1");
         Assert.Equal(6.375, play["player"].transform.position.x, 0.05);
         play.Do("touch 720 640\nwait 1");
         Assert.Equal(6.6f, play["player"].transform.position.x, 3);

@@ -3,17 +3,10 @@ using Xunit;
 
 public class ScoreTests
 {
-    static Play Running()
-    {
-        var play = new Play();
-        play.Do("wait 1.1\nsend SoundManager UnMuteSFX\nsend Menu StartGame\nwait 1");
-        return play;
-    }
-
     [Fact]
     public void TouchdownScoresAndShowsTheBonus()
     {
-        using var play = Running();
+        using var play = Play.Running();
         play.Do("contact player EndZone\nwait 0.05");
         Assert.Equal(1, (int)GameStats.CurrentScore);
         Assert.True(play.Saw("SCORE collider enter") && play.Saw("sound score volume 1.5"));
@@ -37,7 +30,7 @@ public class ScoreTests
     [Fact]
     public void OneTriggerScoresOnceInThreeSecondsAndTheBonusGrows()
     {
-        using var play = Running();
+        using var play = Play.Running();
         play.Do("contact player EndZone\nwait 2.9\ncontact player EndZone\nwait 0.05");
         Assert.Equal(1, (int)GameStats.CurrentScore);
         play.Do("wait 0.1\ncontact player EndZone\nwait 0.4");
@@ -48,7 +41,7 @@ public class ScoreTests
     [Fact]
     public void RetryCountdownBeepsOnThreeTwoOneThenRestarts()
     {
-        using var play = Running();
+        using var play = Play.Running();
         play.Do("activate RetryCanvas\nwait 4");
         Assert.Equal(new[] { "3", "2", "1", "0" }, Engine.Printed.FindAll(l => l.StartsWith("Counter text")).ConvertAll(l => l.Split('"')[1]));
         Assert.Equal(3, play.Count("sound countdown_beep"));
@@ -61,7 +54,7 @@ public class ScoreTests
     [Fact]
     public void RetryCountdownIsSilentWithSoundOff()
     {
-        using var play = Running();
+        using var play = Play.Running();
         play.Do("send SoundManager MuteSFX\nactivate RetryCanvas\nwait 2.1");
         Assert.Equal("2", play["RetryCanvas/Counter"].GetComponent<UnityEngine.UI.Text>().text);
         Assert.False(play.Saw("countdown_beep"));

@@ -48,6 +48,7 @@ public class SharingTests
         Assert.Equal("file://" + png, intent.extras["android.intent.extra.STREAM"].ToString());
         Assert.StartsWith("Just scored 12 in ", (string)intent.extras["android.intent.extra.TEXT"]);
         Assert.True(play.Saw("start activity intent android.intent.action.CHOOSER"));
+        Assert.True(play.Saw("file written " + png));
     }
 
     [Fact]

@@ -81,8 +81,9 @@ public class ShopTests
     public void SelectAppliesTheCharacterOrARandomUnlockedOne()
     {
         using var play = Shop("0 3 7");
-        play.Do("send Shop RightButton\nsend Shop RightButton\nsend Shop RightButton\nsend Shop SelectButton");
+        play.Do("wait 1\nsend SoundManager UnMuteSFX\nsend Shop RightButton\nsend Shop RightButton\nsend Shop RightButton\nsend Shop SelectButton");
         Assert.Equal(3, ObscuredPrefs.GetInt("currentSkin"));
+        Assert.True(play.Saw("sound character_selected3"));
         Assert.Equal("Player3(Clone)", AppSettings.PlayerObject.name);
         for (int i = 0; i < 4; i++) play.Do("send Shop LeftButton");
         play.Do("send Shop SelectButton");

@@ -4,18 +4,10 @@ using Xunit;
 
 public class SpecialTests
 {
-    static Play Running(int skin = 0)
-    {
-        var play = new Play();
-        if (skin != 0) play.Do("send PlayerSpawner SelectSkin " + skin + "\nreload\nwait 0.05");
-        play.Do("send SoundManager UnMuteSFX\nsend Menu StartGame\nwait 0.5\ntouch 360 640");
-        return play;
-    }
-
     [Fact]
     public void ThreePickUpsThenReleaseFireTheSpecial()
     {
-        using var play = Running();
+        using var play = Play.Running().Do("touch 360 640");
         play.Do("contact player PickUp0\nwait 0.05\ncontact player PickUp1\nwait 0.05");
         Assert.True(play.Saw("PickUp0 animator trigger Collect") && play.Saw("sound pickUp volume 0.7"));
         Assert.True(play.Saw("SpecialInfo animator trigger PickUp1") && play.Saw("SpecialInfo animator trigger PickUp2"));
@@ -49,7 +41,7 @@ public class SpecialTests
     [Fact]
     public void BestComboKeepsTheLargest()
     {
-        using var play = Running();
+        using var play = Play.Running().Do("touch 360 640");
         foreach (int combo in new[] { 5, 2 })
         {
             SpecialController.CanUseSpecial = true;
@@ -63,7 +55,7 @@ public class SpecialTests
     [Fact]
     public void UpgradedSkinNeedsTwoPickUps()
     {
-        using var play = Running();
+        using var play = Play.Running().Do("touch 360 640");
         ObscuredPrefs.SetBool("isUpgraded0", true);
         play.Do("send TopUI UpdateSpecialInfo\ncontact player PickUp0\ncontact player PickUp1");
         Assert.True(SpecialController.CanUseSpecial);
@@ -72,7 +64,7 @@ public class SpecialTests
     [Fact]
     public void ReleaseWithoutAFullMeterFails()
     {
-        using var play = Running();
+        using var play = Play.Running().Do("touch 360 640");
         play.Do("contact player PickUp0\nwait 0.1");
         Assert.False(play.Saw("Fail"));
         play.Do("release\nwait 0.5");
@@ -87,7 +79,7 @@ public class SpecialTests
     [InlineData(3, "SpecialShoot", 0.612f, true)]
     public void EachMoveEndsBlinksAndStaysInvincibleOnItsOwnTimes(int skin, string move, float length, bool shaker)
     {
-        using var play = Running(skin);
+        using var play = Play.Running(skin).Do("touch 360 640");
         var player = play["player"];
         var guard = player.transform.GetComponentInChildren<PlayerGameOverTriggerScript>();
         SpecialController.CanUseSpecial = true;
