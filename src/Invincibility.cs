@@ -4,7 +4,7 @@ public class Invincibility : MonoBehaviour {
 
 	public bool blinking;
 
-	public float blinkInterval = 0.1f;
+	const float BlinkInterval = 0.1f;
 
 	SpriteRenderer sprite;
 	float blinkTimer;
@@ -20,7 +20,7 @@ public class Invincibility : MonoBehaviour {
 		if (blinking)
 		{
 			blinkTimer += Time.deltaTime;
-			if (blinkTimer >= blinkInterval)
+			if (blinkTimer >= BlinkInterval)
 			{
 				blinkTimer = 0f;
 				sprite.enabled = !sprite.enabled;
