@@ -262,8 +262,6 @@ namespace UnityEngine
 
         public Transform Find(string childName) => children.FirstOrDefault(c => c.gameObject.name == childName);
 
-        public int childCount => children.Count;
-
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
@@ -383,14 +381,12 @@ namespace UnityEngine
                 b.started = true;
                 Call(b, "Start");
             }
-            foreach (Behaviour b in Live().Where(b => b is MonoBehaviour && b.started).ToList())
-                if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
+            Broadcast("Update");
             RunTimers();
             RunRoutines(false);
             foreach (Animator a in Live().OfType<Animator>().ToList()) if (a.enabled) a.Tick(Time.deltaTime);
             LeanTween.Tick(Time.deltaTime);
-            foreach (Behaviour b in Live().Where(b => b is MonoBehaviour && b.started).ToList())
-                if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "LateUpdate");
+            Broadcast("LateUpdate");
             CheckVisibility();
             RunRoutines(true);
             foreach (var d in doomed.Where(d => d.at <= gameTime).ToList())
@@ -410,6 +406,13 @@ namespace UnityEngine
         {
             if (after != before && !Loading) Print(c.gameObject.name + " text \"" + after + "\"");
             return after;
+        }
+
+        /// <summary>Calls a per-frame message on every started behaviour still enabled and active when its turn comes.</summary>
+        static void Broadcast(string message)
+        {
+            foreach (Behaviour b in Live().Where(b => b is MonoBehaviour && b.started).ToList())
+                if (b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
         }
 
         public static string Format(Vector3 v) => string.Format("({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
-        public static float time => (float)Engine.gameTime;
         public static float realtimeSinceStartup => (float)Engine.realTime;
 
         internal static void Reset()
@@ -31,12 +30,9 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     public static class Input
@@ -46,7 +42,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index)
         {
             if (!Engine.touch.HasValue || index != 0) throw new ArgumentException("Index out of bounds.");
-            return new Touch { position = Engine.touch.Value, phase = TouchPhase.Stationary };
+            return new Touch { position = Engine.touch.Value };
         }
     }
 
@@ -105,8 +101,6 @@ namespace UnityEngine
             Values().TryGetValue(key, out string v) ? v : defaultValue;
 
         public static void SetString(string key, string value) => Values()[key] = value;
-
-        public static bool HasKey(string key) => Values().ContainsKey(key);
 
         public static void Save()
         {
