@@ -199,6 +199,7 @@ public static class GameScene
         var share = screen.AddComponent<ShareFaceTweetRate>();
         share.internetConnection = Object.FindObjectOfType<CheckInternetConnection>();
         share.ratePopUp = Ui("RatePopUp", screen);
+        share.ratePopUp.SetActive(false);
         share.androidShare = Ui("AndroidShare", screen);
         share.iOSShare = Ui("IOSShare", screen);
         var icon = Ui("ShareIcon", screen);

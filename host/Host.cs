@@ -90,7 +90,7 @@ quit                    end";
             case "apart": Touching(args[0], args[1], "OnTriggerExit2D"); break;
             case "print": Engine.Print(Describe(Find(args[0]))); break;
             case "saved": Engine.Print(args[0] + " = " + ObscuredPrefs.GetInt(args[0])); break;
-            case "reload": Engine.LoadScene(GameScene.Build); break;
+            case "reload": Engine.LoadScene(GameScene.Build); Engine.Frame(); break;
             case "quit": return false;
             default: Engine.Print("commands:\n" + Help); break;
         }

@@ -31,7 +31,7 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 	{
 		while (AppSettings.IsGameStarted == false && AppSettings.IsLevelRestarted == false)
 		{
-			player.SetTrigger("SpecialSpin");
+			AppSettings.PlayerObject.GetComponent<Animator>().SetTrigger("SpecialSpin");
 			yield return new WaitForSeconds(10.0f);
 		}
 	}
@@ -44,6 +44,7 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 		ObscuredPrefs.SetInt("gamesplayed", (gamesPlayed+1));
 		ObscuredPrefs.SetInt("games_this_session", ObscuredPrefs.GetInt("games_this_session") + 1);
 		ObscuredPrefs.SetInt("gamesToRate", ObscuredPrefs.GetInt("gamesToRate") + 1);
+		ObscuredPrefs.SetInt("played_as_" + AppSettings.ActualPlayerSkin, ObscuredPrefs.GetInt("played_as_" + AppSettings.ActualPlayerSkin) + 1);
 
 		if (playButton) { playButton.SetActive (false); }
 
@@ -59,7 +60,7 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 		{
 			Camera.main.GetComponent<Animator> ().SetTrigger ("RunGame");
 		}
-		player.SetTrigger("StartRun");
+		AppSettings.PlayerObject.GetComponent<Animator>().SetTrigger("StartRun");
 
 		FadeMenu();
 	}

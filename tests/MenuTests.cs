@@ -62,11 +62,12 @@ public class MenuTests
     }
 
     [Fact]
-    public void ASecondCopyOfAKeptObjectRemovesItself()
+    public void AReloadKeepsOneCopyOfAKeptObjectAndCanStartARunAtOnce()
     {
         using var play = new Play();
-        play.Do("reload\nwait 0.1");
+        play.Do("reload\nsend Menu StartGame");
         Assert.Single(Engine.Scene(), go => go.name == "KeepAlive");
         Assert.Single(Engine.Scene(), go => go.name == "KeepAlive2");
+        Assert.True(play.Saw("animator trigger StartRun"));
     }
 }

@@ -87,12 +87,13 @@ public class SharingTests
     }
 
     [Fact]
-    public void OfflineTheRatePopUpIsLeftAlone()
+    public void OfflineTheRatePopUpStaysHidden()
     {
         using var play = Shared(0, false);
+        Assert.False(play["ShareScreen/RatePopUp"].activeSelf);
         ObscuredPrefs.SetInt("gamesToRate", 9);
         play.Do("deactivate ShareScreen\nactivate ShareScreen");
-        Assert.True(play["ShareScreen/RatePopUp"].activeSelf);
+        Assert.False(play["ShareScreen/RatePopUp"].activeSelf);
         Assert.True(play["ShareScreen/AndroidShare"].activeSelf);
         Assert.False(play["ShareScreen/IOSShare"].activeSelf);
     }

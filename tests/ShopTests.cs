@@ -9,11 +9,11 @@ public class ShopTests
 
     static string Text(Play play, string name) => play["Shop/" + name].GetComponent<Text>().text;
 
-    static Play Shop(string setup = "")
+    static Play Shop(string setup = "", string before = "")
     {
         var play = new Play();
         foreach (string key in setup.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) ObscuredPrefs.SetBool(key, true);
-        play.Do("activate Shop\nwait 0.2");
+        play.Do(before + "activate Shop\nwait 0.2");
         return play;
     }
 
@@ -45,8 +45,7 @@ public class ShopTests
     [Fact]
     public void LooksFollowLockedUnlockedNewAndUpgraded()
     {
-        using var play = Shop("0 1 2 isUpgraded2");
-        ObscuredPrefs.SetInt("played_as_1", 1);
+        using var play = Shop("0 1 2 isUpgraded2", "send PlayerSpawner SelectSkin 1\nsend Menu StartGame\nsend PlayerSpawner SelectSkin 0\nreload\n");
         Assert.True(play["Shop/NewBadge"].activeSelf);
         Assert.True(play["Shop/Select"].activeSelf);
         Assert.Null(Image(play, "Character").material);

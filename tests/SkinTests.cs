@@ -28,6 +28,16 @@ public class SkinTests
         Assert.False(SpecialController.IsPlayerUpgraded);
     }
 
+    [Fact]
+    public void PlayRunsTheShownSkin()
+    {
+        using var play = new Play();
+        play.Do("send PlayerSpawner ShowNext\nsend Menu StartGame\nwait 0.5");
+        Assert.True(play.Saw("Player1(Clone) animator trigger StartRun"));
+        Assert.Equal("PlayerRunAnimation", AppSettings.PlayerObject.GetComponent<Animator>().state);
+        Assert.Equal(1, ObscuredPrefs.GetInt("played_as_1"));
+    }
+
     [Theory]
     [InlineData(false, 30)]
     [InlineData(true, 29)]
