@@ -8,14 +8,14 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 	public GameObject playButton;
 	private Animator animator;
 
-	private Animator player;
+	// The current skin's animator; the shown skin changes on the menu.
+	private Animator player { get { return AppSettings.PlayerObject.GetComponent<Animator>(); } }
 
 	public float safetyTime = 1.0f;
 	public bool IsRandomAnimationEnabled = false;
 
 	void Start()
 	{
-		player = AppSettings.PlayerObject.GetComponent<Animator>();
 		animator = this.GetComponent<Animator>();
 		if (IsRandomAnimationEnabled == true)
 		{
@@ -31,7 +31,7 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 	{
 		while (AppSettings.IsGameStarted == false && AppSettings.IsLevelRestarted == false)
 		{
-			AppSettings.PlayerObject.GetComponent<Animator>().SetTrigger("SpecialSpin");
+			player.SetTrigger("SpecialSpin");
 			yield return new WaitForSeconds(10.0f);
 		}
 	}
@@ -60,7 +60,7 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 		{
 			Camera.main.GetComponent<Animator> ().SetTrigger ("RunGame");
 		}
-		AppSettings.PlayerObject.GetComponent<Animator>().SetTrigger("StartRun");
+		player.SetTrigger("StartRun");
 
 		FadeMenu();
 	}
