@@ -17,7 +17,7 @@ public class GameCenterTests
         Assert.True(play.Saw("  " + GameCenterController.leaderboardIDscore + " 42") && play.Saw("  3 100%"));
         Assert.Equal(2, ObscuredPrefs.GetInt("gamecenter_visits_this_session"));
 
-        play.Do("reload\nwait 0.05");
+        play.Do("reload");
         Assert.True(play.Saw("Got 1 achievements") && play.Saw("Got 1 scores"));
     }
 

@@ -29,7 +29,7 @@ public sealed class Play : IDisposable
     public static Play Running(int skin = 0)
     {
         var play = new Play();
-        if (skin != 0) play.Do("send PlayerSpawner SelectSkin " + skin + "\nreload\nwait 0.05");
+        if (skin != 0) play.Do("send PlayerSpawner SelectSkin " + skin + "\nreload");
         return play.Do("wait 1.1\nsend SoundManager UnMuteSFX\nsend Menu StartGame\nwait 0.5");
     }
 

@@ -20,7 +20,7 @@ public class SkinTests
         play.Do("send PlayerSpawner SelectSkin 5");
         Assert.Equal(5, ObscuredPrefs.GetInt("currentSkin"));
         Assert.True(SpecialController.IsPlayerUpgraded);
-        play.Do("reload\nwait 0.05");
+        play.Do("reload");
         Assert.Equal("Player5(Clone)", AppSettings.PlayerObject.name);
         Assert.Same(AppSettings.PlayerObject, AppSettings.playerController.gameObject);
         play.Do("send PlayerSpawner ShowNext");
