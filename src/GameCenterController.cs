@@ -145,9 +145,7 @@ public class GameCenterController : MonoBehaviour {
 
     public void ShowLeaderboard()
     {
-        Social.CreateLeaderboard();
-        (Social.CreateLeaderboard() as ILeaderboard).id = leaderboardIDscore;
-        Social.ShowLeaderboardUI();
+        GameCenterPlatform.ShowLeaderboardUI(leaderboardIDscore, TimeScope.AllTime);
         // Counts openings of the Game Center screens within the session.
         ObscuredPrefs.SetInt("gamecenter_visits_this_session", ObscuredPrefs.GetInt("gamecenter_visits_this_session") + 1);
     }

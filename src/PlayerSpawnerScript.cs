@@ -170,5 +170,7 @@ public class PlayerSpawnerScript : MonoBehaviour {
         AppSettings.playerController = AppSettings.PlayerObject.GetComponent<PlayerControllerScript>();
 
         AppSettings.ActualPlayerSkin = actualPlayer;
+
+        topUIController.UpdateSpecialInfo();
     }
 }

@@ -50,8 +50,8 @@ public class ShareFaceTweetRate : MonoBehaviour
 
 		score = (int)GameStats.CurrentScore;
 
-		androidShare.SetActive(true);
-		iOSShare.SetActive(false);
+		androidShare.SetActive(Application.platform != RuntimePlatform.IPhonePlayer);
+		iOSShare.SetActive(Application.platform == RuntimePlatform.IPhonePlayer);
 
 		// The rate popup is only considered when online. It needs at least 5 games counted, and
 		// rate values 1 (rated) and 3 (never) always suppress it.
@@ -279,6 +279,8 @@ public class ShareFaceTweetRate : MonoBehaviour
 		
 		byte[] dataToSave = screenTexture.EncodeToPNG();
 
+		Destroy(screenTexture);
+
 
 		// save our image
 
@@ -301,9 +303,16 @@ public class ShareFaceTweetRate : MonoBehaviour
 			intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 
 
-			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			
+			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
-			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse","file://"+destination); 
+			// A content link from the app's file provider, which the receiving app may read.
+			AndroidJavaClass fileProviderClass = new AndroidJavaClass("androidx.core.content.FileProvider");
+
+			AndroidJavaObject uriObject = fileProviderClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".fileprovider", new AndroidJavaObject("java.io.File", destination)); 
+
+			intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
 
 
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"),uriObject);
@@ -312,11 +321,7 @@ public class ShareFaceTweetRate : MonoBehaviour
 
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"),"Touchdown Hero"); 
 
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
-			
-			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			
-			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			
 			AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "YO BRO! WANNA SHARE?");
 

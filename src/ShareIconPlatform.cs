@@ -18,12 +18,12 @@ public class ShareIconPlatform: MonoBehaviour
 	}
 
 	/// <summary>
-	/// The Android icon is used on every platform, sized to its sprite.
+	/// The icon of the platform the game runs on, sized to its sprite.
 	/// </summary>
 	void OnEnable()
 	{
 
-		icon.sprite = iconAndroid;
+		icon.sprite = Application.platform == RuntimePlatform.IPhonePlayer ? iconIOS : iconAndroid;
 
 		icon.SetNativeSize();
 

@@ -311,7 +311,6 @@ public class ShopControllerScript : MonoBehaviour
 		{
 			characterImageLeft.enabled = false;
 			left.SetActive(false);
-			LeftButtonUp();
 		}
 
 		// Index 0 has the random card directly to the left.
@@ -681,8 +680,8 @@ public class ShopControllerScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Picks uniformly among unlocked indices 0..CharactersAmount-2, so the last character is never
-	/// included. An empty list makes the indexing below throw.
+	/// Picks uniformly among unlocked indices 0..CharactersAmount-1 and applies it, while the shop
+	/// stays on the random card. An empty list makes the indexing below throw.
 	/// </summary>
 	public void RandomizeCharacter()
 	{
@@ -690,7 +689,7 @@ public class ShopControllerScript : MonoBehaviour
 
 		List<int> unlockedCharacters = new List<int>();
 
-		for (int i = 0; i < (AppSettings.CharactersAmount - 1); i++)
+		for (int i = 0; i < AppSettings.CharactersAmount; i++)
 		{
 			if (ObscuredPrefs.GetBool(i.ToString()) == true)
 			{
@@ -700,10 +699,10 @@ public class ShopControllerScript : MonoBehaviour
 
 		int randomizedCharacter = UnityEngine.Random.Range(0, unlockedCharacters.Count);
 
-		currentCharacter = unlockedCharacters[randomizedCharacter];
+		randomizedCharacter = unlockedCharacters[randomizedCharacter];
 
-		playerSpawnerScript.SelectSkin(currentCharacter);
-		Debug.Log("randomized character = " + currentCharacter + " " + names[currentCharacter]);
+		playerSpawnerScript.SelectSkin(randomizedCharacter);
+		Debug.Log("randomized character = " + randomizedCharacter + " " + names[randomizedCharacter]);
 	}
 
 	public void ShowUpgradePopUp()

@@ -117,7 +117,7 @@ public class SoundManagerScript : MonoBehaviour
 
     /// <summary>
     /// Uses its own source so the pitch can change, which PlayClipAtPoint cannot do; the object is
-    /// destroyed after clip.length, and null is returned when effects are muted.
+    /// destroyed once the clip has played at that pitch, and null is returned when effects are muted.
     /// </summary>
     AudioSource PlayClipAt(AudioClip clip, float pitch)
     {
@@ -129,7 +129,7 @@ public class SoundManagerScript : MonoBehaviour
             aSource.clip = clip;                                    // define the clip
             aSource.pitch = pitch;
             aSource.Play();                                         // start the sound
-            Destroy(tempGO, clip.length);                           // destroy object after clip duration
+            Destroy(tempGO, clip.length / pitch);                   // destroy object after clip duration at this pitch
             return aSource;                                         // return the AudioSource reference
         }
         else {

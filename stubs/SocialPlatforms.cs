@@ -26,10 +26,7 @@ namespace UnityEngine.SocialPlatforms
         long value { get; set; }
     }
 
-    public interface ILeaderboard
-    {
-        string id { get; set; }
-    }
+    public enum TimeScope { Today, Week, AllTime }
 }
 
 namespace UnityEngine.SocialPlatforms.GameCenter
@@ -40,6 +37,14 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 
         /// <summary>With the banner on, a completed achievement is announced on screen.</summary>
         public static void ShowDefaultAchievementCompletionBanner(bool value) => bannerShown = value;
+
+        /// <summary>The screen of one leaderboard: the scores kept on it.</summary>
+        public static void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope)
+        {
+            IScore[] scores = Social.Scores.Where(s => s.leaderboardID == leaderboardID).ToArray();
+            Engine.Print("leaderboard screen " + leaderboardID + ": " + scores.Length + " scores");
+            foreach (IScore s in scores) Engine.Print("  " + s.leaderboardID + " " + s.value);
+        }
     }
 }
 
@@ -68,11 +73,6 @@ namespace UnityEngine
         {
             public string leaderboardID { get; set; }
             public long value { get; set; }
-        }
-
-        class Leaderboard : ILeaderboard
-        {
-            public string id { get; set; }
         }
 
         static LocalUser user;
@@ -114,14 +114,6 @@ namespace UnityEngine
                 Engine.Print("score " + score + " reported to " + board);
             }
             callback(user.authenticated);
-        }
-
-        public static ILeaderboard CreateLeaderboard() => new Leaderboard();
-
-        public static void ShowLeaderboardUI()
-        {
-            Engine.Print("leaderboard screen: " + Scores.Count + " scores");
-            foreach (IScore s in Scores) Engine.Print("  " + s.leaderboardID + " " + s.value);
         }
 
         public static void ShowAchievementsUI()

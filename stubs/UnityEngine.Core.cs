@@ -589,7 +589,11 @@ namespace UnityEngine
                 timers.RemoveAll(t => t.owner == c);
                 return;
             }
-            var go = (GameObject)target;
+            if (target is not GameObject go)
+            {
+                target.destroyed = true;
+                return;
+            }
             if (go.activeInHierarchy) Deactivate(go);
             foreach (Transform child in go.transform) DestroyNow(child.gameObject);
             foreach (Component comp in go.components)

@@ -54,16 +54,26 @@ namespace UnityEngine
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
+    public enum RuntimePlatform { Android, IPhonePlayer }
+
     public static class Application
     {
         public static bool isEditor => false;
+        public static string identifier => "com.sylavangames.touchdown";
+
+        /// <summary>The device the game runs on: the host is an Android phone; a test may set it.</summary>
+        public static RuntimePlatform platform;
         public static string persistentDataPath => Directory.CreateDirectory(Engine.dataPath).FullName;
 
         /// <summary>Whether this machine has a network; a test may set it.</summary>
         public static NetworkReachability internetReachability;
 
-        internal static void Reset() => internetReachability = NetworkInterface.GetIsNetworkAvailable()
-            ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+        internal static void Reset()
+        {
+            platform = RuntimePlatform.Android;
+            internetReachability = NetworkInterface.GetIsNetworkAvailable()
+                ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+        }
 
         public static void OpenURL(string url) => Engine.Print("open " + url);
     }
@@ -113,6 +123,7 @@ namespace UnityEngine
     {
         public readonly string className;
         public string action, type;
+        public int flags;
         public readonly Dictionary<string, object> extras = new Dictionary<string, object>();
         readonly string value;
 
@@ -130,6 +141,7 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             if (fieldName == "currentActivity") return (T)(object)new AndroidJavaObject("android.app.Activity");
+            if (fieldName == "FLAG_GRANT_READ_URI_PERMISSION") return (T)(object)1;
             int split = fieldName.IndexOf('_');
             return (T)(object)("android.intent." + fieldName.Substring(0, split).ToLowerInvariant() + "." + fieldName.Substring(split + 1));
         }
@@ -137,6 +149,8 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args)
         {
             if (methodName == "parse") return (T)(object)new AndroidJavaObject("android.net.Uri", args[0]);
+            if (methodName == "getUriForFile")
+                return (T)(object)new AndroidJavaObject("android.net.Uri", "content://" + args[1] + "/" + Path.GetFileName(args[2].ToString()));
             var chooser = new AndroidJavaObject("android.content.Intent") { action = "android.intent.action.CHOOSER" };
             chooser.extras["android.intent.extra.INTENT"] = args[0];
             chooser.extras["android.intent.extra.TITLE"] = args[1];
@@ -148,6 +162,7 @@ namespace UnityEngine
             if (methodName == "setAction") action = (string)args[0];
             else if (methodName == "setType") type = (string)args[0];
             else if (methodName == "putExtra") extras[(string)args[0]] = args[1];
+            else if (methodName == "addFlags") flags |= (int)args[0];
             return (T)(object)this;
         }
 
@@ -162,7 +177,7 @@ namespace UnityEngine
         {
             if (value != null) return value;
             string extraText = string.Join(", ", extras.Select(e => e.Key + "=" + e.Value));
-            return "intent " + action + (type != null ? " type " + type : "") + " {" + extraText + "}";
+            return "intent " + action + (type != null ? " type " + type : "") + (flags != 0 ? " flags " + flags : "") + " {" + extraText + "}";
         }
     }
 

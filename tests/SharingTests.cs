@@ -45,10 +45,22 @@ public class SharingTests
         Assert.Equal("android.intent.action.CHOOSER", chooser.action);
         var intent = (AndroidJavaObject)chooser.extras["android.intent.extra.INTENT"];
         Assert.Equal("android.intent.action.SEND", intent.action);
-        Assert.Equal("file://" + png, intent.extras["android.intent.extra.STREAM"].ToString());
+        Assert.Equal("content://" + Application.identifier + ".fileprovider/" + Path.GetFileName(png), intent.extras["android.intent.extra.STREAM"].ToString());
+        Assert.Equal(1, intent.flags);
         Assert.StartsWith("Just scored 12 in ", (string)intent.extras["android.intent.extra.TEXT"]);
         Assert.True(play.Saw("start activity intent android.intent.action.CHOOSER"));
         Assert.True(play.Saw("file written " + png));
+    }
+
+    [Fact]
+    public void OnAnIPhoneTheShareScreenShowsTheIOSButtonAndIcon()
+    {
+        using var play = new Play();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        play.Do("activate ShareScreen");
+        Assert.Equal("share_ios", play["ShareScreen/ShareIcon"].GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.True(play["ShareScreen/IOSShare"].activeSelf);
+        Assert.False(play["ShareScreen/AndroidShare"].activeSelf);
     }
 
     [Fact]

@@ -62,18 +62,19 @@ public class ShopTests
     public void HoldingAnArrowStepsFasterAndStopsAtTheEnd()
     {
         using var play = Shop();
-        play.Do("send Shop RightButtonDown\nwait 0.35");
+        play.Do("send Shop RightButtonDown\nwait 0.55");
         Assert.Equal("RUNNER 2", Text(play, "Name"));
-        play.Do("wait 0.15");
+        play.Do("wait 0.25");
         Assert.Equal("RUNNER 3", Text(play, "Name"));
-        play.Do("wait 0.15");
+        play.Do("wait 0.2");
         Assert.Equal("RUNNER 4", Text(play, "Name"));
         play.Do("wait 6");
         Assert.Equal("RUNNER 31", Text(play, "Name"));
         Assert.False(play["Shop/Right"].activeSelf);
         Assert.False(Image(play, "RightImage").enabled);
         play.Do("send Shop LeftButtonDown\nwait 20");
-        Assert.Equal("RUNNER 1", Text(play, "Name"));
+        Assert.Equal("RANDOM\nCHARACTER", Text(play, "Name"));
+        Assert.False(play["Shop/Left"].activeSelf);
     }
 
     [Fact]
@@ -85,8 +86,11 @@ public class ShopTests
         Assert.True(play.Saw("sound character_selected3"));
         Assert.Equal("Player3(Clone)", AppSettings.PlayerObject.name);
         for (int i = 0; i < 4; i++) play.Do("send Shop LeftButton");
-        play.Do("send Shop SelectButton");
+        play.Do("send Shop SelectButton\nsend Shop SelectButton");
         Assert.True(ObscuredPrefs.GetBool("RandomCharacter"));
+        Assert.Equal("RANDOM\nCHARACTER", Text(play, "Name"));
+        play.Do("send Shop RightButton");
+        Assert.Equal("RUNNER 1", Text(play, "Name"));
         for (int i = 0; i < 10; i++)
         {
             play.Do("deactivate Shop\nactivate Shop\nsend Shop SelectButton");
