@@ -39,12 +39,11 @@ namespace UnityEngine.SocialPlatforms.GameCenter
         public static void ShowDefaultAchievementCompletionBanner(bool value) => bannerShown = value;
 
         /// <summary>The screen of one leaderboard: the scores kept on it.</summary>
-        public static void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope)
+        public static void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope) => Social.LoadScores(leaderboardID, scores =>
         {
-            IScore[] scores = Social.Scores.Where(s => s.leaderboardID == leaderboardID).ToArray();
             Engine.Print("leaderboard screen " + leaderboardID + ": " + scores.Length + " scores");
             foreach (IScore s in scores) Engine.Print("  " + s.leaderboardID + " " + s.value);
-        }
+        });
     }
 }
 

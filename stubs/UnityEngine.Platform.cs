@@ -148,7 +148,6 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            if (methodName == "parse") return (T)(object)new AndroidJavaObject("android.net.Uri", args[0]);
             if (methodName == "getUriForFile")
                 return (T)(object)new AndroidJavaObject("android.net.Uri", "content://" + args[1] + "/" + Path.GetFileName(args[2].ToString()));
             var chooser = new AndroidJavaObject("android.content.Intent") { action = "android.intent.action.CHOOSER" };
