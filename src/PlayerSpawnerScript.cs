@@ -34,7 +34,7 @@ public class PlayerSpawnerScript : MonoBehaviour {
     {
         foreach (GameObject objToPool in pooledTypes)
         {
-            GameObject obj = (GameObject)GameObject.Instantiate(objToPool);
+            GameObject obj = GameObject.Instantiate(objToPool);
 
             obj.transform.position = new Vector3(0, SpawnPosition, -1f);
 

@@ -10,7 +10,7 @@ public class PlusLevelCoins : MonoBehaviour
 	{
 		textMesh = GetComponent<TextMesh>();
 		// The bonus is 8 plus twice the current score; a score of 3 shows "+14".
-		textMesh.text = "+" + (8+(int)GameStats.CurrentScore*2).ToString();
+		textMesh.text = "+" + (8+GameStats.CurrentScore*2).ToString();
 
 	}
 	

@@ -48,7 +48,7 @@ public class ShareFaceTweetRate : MonoBehaviour
 	void OnEnable()
 	{
 
-		score = (int)GameStats.CurrentScore;
+		score = GameStats.CurrentScore;
 
 		androidShare.SetActive(Application.platform != RuntimePlatform.IPhonePlayer);
 		iOSShare.SetActive(Application.platform == RuntimePlatform.IPhonePlayer);
@@ -273,7 +273,7 @@ public class ShareFaceTweetRate : MonoBehaviour
 
 		// put buffer into texture
 
-		screenTexture.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+		screenTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 
 		screenTexture.Apply();
 		

@@ -69,8 +69,7 @@ public class SoundManagerScript : MonoBehaviour
 
     void CheckMusicSettings()
     {
-        // The cast takes the stored value out of the obscured bool before branching on it.
-        if ((bool)ObscuredPrefs.GetBool("sound"))
+        if (ObscuredPrefs.GetBool("sound"))
         {
             UnMuteSFX();
         }
@@ -79,7 +78,7 @@ public class SoundManagerScript : MonoBehaviour
             MuteSFX();
         }
 
-        if ((bool)ObscuredPrefs.GetBool("music"))
+        if (ObscuredPrefs.GetBool("music"))
         {
             UnMuteMusic();
             PlayMenuTheme();
@@ -349,7 +348,7 @@ public class SoundManagerScript : MonoBehaviour
 
     public void ChangeWeatherSound()
     {
-        int currentScore = (int)GameStats.CurrentScore;
+        int currentScore = GameStats.CurrentScore;
         weatherEffect.clip = null;
         weatherEffect.Stop();
 
