@@ -37,8 +37,6 @@ public class PlayerControllerScript : MonoBehaviour {
     bool isDashing;
     bool isSpinning;
 
-    private float localSpeed;
-
     // Use this for initialization
     void Start()
     {
@@ -377,9 +375,7 @@ public class PlayerControllerScript : MonoBehaviour {
 
         fingerPos.z = 0f;
 
-        float movementDist = Vector2.Distance(new Vector2(fingerPos.x, fingerPos.y), new Vector2(transform.position.x, transform.position.y));
-
-        return movementDist;
+        return Vector2.Distance(new Vector2(fingerPos.x, fingerPos.y), new Vector2(transform.position.x, transform.position.y));
     }
 
     /// <summary>
@@ -395,9 +391,7 @@ public class PlayerControllerScript : MonoBehaviour {
                 return 0f;
             }
         }
-        localSpeed = speed - (GetDistance() * 0.5f);
-
-        return localSpeed;
+        return speed - (GetDistance() * 0.5f);
     }
 
     void Shake()

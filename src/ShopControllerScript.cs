@@ -179,11 +179,8 @@ public class ShopControllerScript : MonoBehaviour
 	void UpdateStrings()
 	{
 		// For the random card this asks for "CHARACTER-1"; the name is then replaced below.
-		string tempKeyName = "CHARACTER" + currentCharacter.ToString();
-		string tempKeySpecial = "SPECIAL" + currentCharacter.ToString();
-
-		nameText.text = I2.Loc.LocalizationManager.GetTermTranslation(tempKeyName);
-		specialText.text = I2.Loc.LocalizationManager.GetTermTranslation(tempKeySpecial);
+		nameText.text = I2.Loc.LocalizationManager.GetTermTranslation("CHARACTER" + currentCharacter.ToString());
+		specialText.text = I2.Loc.LocalizationManager.GetTermTranslation("SPECIAL" + currentCharacter.ToString());
 
 		if (currentCharacter == -1)
 		{
@@ -697,9 +694,7 @@ public class ShopControllerScript : MonoBehaviour
 			}
 		}
 
-		int randomizedCharacter = UnityEngine.Random.Range(0, unlockedCharacters.Count);
-
-		randomizedCharacter = unlockedCharacters[randomizedCharacter];
+		int randomizedCharacter = unlockedCharacters[UnityEngine.Random.Range(0, unlockedCharacters.Count)];
 
 		playerSpawnerScript.SelectSkin(randomizedCharacter);
 		Debug.Log("randomized character = " + randomizedCharacter + " " + names[randomizedCharacter]);
@@ -765,10 +760,9 @@ public class ShopControllerScript : MonoBehaviour
 			ObscuredPrefs.SetBool("isUpgraded" + currentCharacter.ToString(), true); //ENABLE SUPERMOVE OF CURRENT SELECTED HERO
 
 			//Analytics:
-			int gamesSinceLastUpgrade = 0;
 			// Difference against the count saved at the end of the previous upgrade; 0 baseline on
 			// first upgrade.
-			gamesSinceLastUpgrade = ObscuredPrefs.GetInt("gamesplayed") - ObscuredPrefs.GetInt("lastUpgradeGamesPlayed");
+			int gamesSinceLastUpgrade = ObscuredPrefs.GetInt("gamesplayed") - ObscuredPrefs.GetInt("lastUpgradeGamesPlayed");
 			int unlockedCharacters = 0;
 			int upgradedCharacters = 0;
 

@@ -327,8 +327,7 @@ public class SoundManagerScript : MonoBehaviour
     {
         // The pitch is the inverse of Boing: Boing 2 gives pitch 0.5 and Boing 4 gives 0.25; Boing
         // 0 would divide by zero.
-        float _pitch = 0.0f + 1f/BoingCoins.Boing;
-        PlayClipAt(coin, _pitch);
+        PlayClipAt(coin, 1f/BoingCoins.Boing);
     }
 
     public void PlayScore()

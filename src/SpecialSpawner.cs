@@ -14,8 +14,7 @@ public class SpecialSpawner : MonoBehaviour {
 		 	// The same random offset shifts y as well, so items land 5 units before or after the
 		 	// next step.
 		 	float newY = transform.position.y + specialFrequency + xMovement;
-			float newX =xMovement;
-			Vector3 stuffToCreatePosition = new Vector3 (newX, newY, transform.position.z);
+			Vector3 stuffToCreatePosition = new Vector3 (xMovement, newY, transform.position.z);
 			
 			Instantiate(specialItem , stuffToCreatePosition ,Quaternion.identity);
 			

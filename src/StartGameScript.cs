@@ -40,8 +40,7 @@ public class StartGameScript : MonoBehaviour, IEventSystemHandler
 	{
 		SoundManagerScript.GetInstance().PlayCharacterStart();
 
-		int gamesPlayed = ObscuredPrefs.GetInt("gamesplayed");
-		ObscuredPrefs.SetInt("gamesplayed", (gamesPlayed+1));
+		ObscuredPrefs.SetInt("gamesplayed", ObscuredPrefs.GetInt("gamesplayed") + 1);
 		ObscuredPrefs.SetInt("games_this_session", ObscuredPrefs.GetInt("games_this_session") + 1);
 		ObscuredPrefs.SetInt("gamesToRate", ObscuredPrefs.GetInt("gamesToRate") + 1);
 		ObscuredPrefs.SetInt("played_as_" + AppSettings.ActualPlayerSkin, ObscuredPrefs.GetInt("played_as_" + AppSettings.ActualPlayerSkin) + 1);

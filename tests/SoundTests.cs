@@ -44,12 +44,10 @@ public class SoundTests
     [Fact]
     public void SettingsAreKeptAcrossTwoStarts()
     {
-        string data;
         using (var first = new Play())
         {
             first.Do("wait 1.1\nsend SoundManager UnMuteSFX\nsend SoundManager UnMuteMusic");
-            data = first.Data;
-            using var second = new Play(data);
+            using var second = new Play(first.Data);
             second.Do("wait 1.1\nsend SoundManager PlayPickUp");
             Assert.True(second.Saw("sound pickUp"));
             Assert.False(Source(second, "MenuTheme").mute);
