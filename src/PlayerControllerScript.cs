@@ -19,7 +19,7 @@ public class PlayerControllerScript : MonoBehaviour {
 
     public float specialSpeed = 20f;
 
-    float distanceFronFinger = 3f;
+    float distanceFromFinger = 3f;
 
     /// <summary>
     /// Compared against Time.realtimeSinceStartup, so it keeps counting while timeScale is 0; -1
@@ -91,7 +91,7 @@ public class PlayerControllerScript : MonoBehaviour {
     void Update()
     {
         // Re-read every frame so a settings change applies without a restart.
-        distanceFronFinger = AppSettings.FingerDistAmount;
+        distanceFromFinger = AppSettings.FingerDistAmount;
 
         // Restores time once the one-second real-time freeze from FreezeFrame has passed, unless
         // the game is paused.
@@ -115,7 +115,7 @@ public class PlayerControllerScript : MonoBehaviour {
 
                 // Outside the lane, x is pinned to the nearest edge while y still follows the
                 // finger; z is kept at -1 for draw order.
-                wantedPos = new Vector3((wantedPos.x < 0f ? -movementRange : movementRange), wantedPos.y + distanceFronFinger, -1f);
+                wantedPos = new Vector3((wantedPos.x < 0f ? -movementRange : movementRange), wantedPos.y + distanceFromFinger, -1f);
 
                 // Lerp factor is GetSpeed()*deltaTime; values above 1 snap to the target, and 0
                 // holds the player still.
@@ -126,7 +126,7 @@ public class PlayerControllerScript : MonoBehaviour {
             else
             {
 
-                wantedPos = new Vector3(wantedPos.x , wantedPos.y + distanceFronFinger, -1f);
+                wantedPos = new Vector3(wantedPos.x , wantedPos.y + distanceFromFinger, -1f);
 
                 var tempPos = Vector3.Lerp(transform.position, wantedPos, GetSpeed() * Time.deltaTime);
 
@@ -205,7 +205,7 @@ public class PlayerControllerScript : MonoBehaviour {
 
             // Aims at a point 1.5x the finger offset above the touch, further ahead than the
             // follow target.
-            Vector3 touchPosition = cam.ScreenToWorldPoint(touch.position) + new Vector3(0f, distanceFronFinger * 1.5f, 0f);
+            Vector3 touchPosition = cam.ScreenToWorldPoint(touch.position) + new Vector3(0f, distanceFromFinger * 1.5f, 0f);
 
             Vector3 direction = touchPosition - transform.position;
 

@@ -78,10 +78,10 @@ public class ShareFaceTweetRate : MonoBehaviour
 		Debug.Log ("Starting share intent android button");
 
 		// The 0.1 s delay lets the button press finish before the screenshot is captured.
-		Invoke ("ShareIntentAndroid2", 0.1f);
+		Invoke ("ShareIntentAndroidDelay", 0.1f);
 	}
 	
-	void ShareIntentAndroid2()
+	void ShareIntentAndroidDelay()
 	{
 
 
@@ -101,11 +101,11 @@ public class ShareFaceTweetRate : MonoBehaviour
 	public void SylaVanButton()
 	{
 		
-		Invoke ("SylaVanButton2", 0.1f);
+		Invoke ("SylaVanButtonDelay", 0.1f);
 		
 	}
 
-	void SylaVanButton2 ()
+	void SylaVanButtonDelay ()
 	{
 
 		Application.OpenURL ("https://play.google.com/store/apps/developer?id=sylavan+games");
@@ -117,21 +117,21 @@ public class ShareFaceTweetRate : MonoBehaviour
 	public void FacebookButton()
 	{
 
-		Invoke ("FacebookButton2", 0.1f);
+		Invoke ("FacebookButtonDelay", 0.1f);
 		
 	}
 
-	void FacebookButton2 ()
+	void FacebookButtonDelay ()
 	{
 
 		string toolLink = "http://sylavangames.example/game/show/7";  //tool link or website link or facebook link...
 		string toolName = "Touchdown Hero";//tool name
 		string toolCaption = "Just scored " + score + " in Touchdown Hero! Beat that! ";//tool caption/ friendly text
-		string toolDesciption = "http://bit.ly/touchdownhero #nfl #superbowl #touchdown #football #mobilegame";//any other description...
+		string toolDescription = "http://bit.ly/touchdownhero #nfl #superbowl #touchdown #football #mobilegame";//any other description...
 		string toolUrlForPic = "http://bit.ly/1IhgkzO";
 		string redirectUrl = "http://www.facebook.com/";
 
-		ShareToFacebook (toolLink, toolName, toolCaption, toolDesciption, toolUrlForPic, redirectUrl);
+		ShareToFacebook (toolLink, toolName, toolCaption, toolDescription, toolUrlForPic, redirectUrl);
 
 	}
 
@@ -140,11 +140,11 @@ public class ShareFaceTweetRate : MonoBehaviour
 	public void TwitterButton()
 	{
 		
-		Invoke ("TwitterButton2", 0.1f);
+		Invoke ("TwitterButtonDelay", 0.1f);
 		
 	}
 
-	void TwitterButton2()
+	void TwitterButtonDelay()
 	{
 		string body = "Just scored " + score + " in Touchdown Hero! Beat that! http://bit.ly/touchdownhero "+ "#nfl #superbowl #touchdown #football #mobilegame";
 		

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// Carousel shop over character indices -1..charactersAmount, where -1 is the random pick shown
+/// Carousel shop over character indices -1..lastCharacter, where -1 is the random pick shown
 /// left of character 0. LeftButton and RightButton each redraw the whole carousel for the new
 /// index.
 /// </summary>
@@ -68,7 +68,7 @@ public class ShopControllerScript : MonoBehaviour
 	/// Highest index the carousel may reach, one less than AppSettings.CharactersAmount; with 31
 	/// characters it is 30, matching the 31 names built in LocalizeCharacters.
 	/// </summary>
-	private int charactersAmount = AppSettings.CharactersAmount - 1;
+	private int lastCharacter = AppSettings.CharactersAmount - 1;
 	private float scrollSpeed = 1.0f;
 
 	private bool isRefreshing;
@@ -207,7 +207,7 @@ public class ShopControllerScript : MonoBehaviour
 			{
 				// Stops at the last character without releasing the button; RightButton itself
 				// releases it at the end.
-				if (currentCharacter < charactersAmount)
+				if (currentCharacter < lastCharacter)
 				{
 					RightButton();
 				}
@@ -359,7 +359,7 @@ public class ShopControllerScript : MonoBehaviour
 		}
 
 		// At the last index the right arrow hides and the held scroll is released.
-		if (currentCharacter < charactersAmount)
+		if (currentCharacter < lastCharacter)
 		{
 			characterImageRight.enabled = true;
 			characterImageRight.sprite = charactersFront[currentCharacter + 1];
@@ -373,8 +373,8 @@ public class ShopControllerScript : MonoBehaviour
 		}
 
 		// Two slots to the right exist only while currentCharacter + 2 is at most
-		// charactersAmount.
-		if (currentCharacter + 1 < charactersAmount)
+		// lastCharacter.
+		if (currentCharacter + 1 < lastCharacter)
 		{
 			characterImageRightRight.enabled = true;
 			characterImageRightRight.sprite = charactersFront[currentCharacter + 2];
@@ -517,7 +517,7 @@ public class ShopControllerScript : MonoBehaviour
 			newBadge.SetActive(false);
 		}
 
-		if (currentCharacter < charactersAmount)
+		if (currentCharacter < lastCharacter)
 		{
 			characterImageRight.enabled = true;
 			characterImageRight.sprite = charactersFront[currentCharacter + 1];
@@ -530,7 +530,7 @@ public class ShopControllerScript : MonoBehaviour
 			RightButtonUp();
 		}
 
-		if (currentCharacter + 1 < charactersAmount)
+		if (currentCharacter + 1 < lastCharacter)
 		{
 			characterImageRightRight.enabled = true;
 			characterImageRightRight.sprite = charactersFront[currentCharacter + 2];
@@ -650,29 +650,29 @@ public class ShopControllerScript : MonoBehaviour
 
 	public void GetNowButton()
 	{
-		string tempCharacterID = "com.ixbedor.mustdeliver.character" + currentCharacter.ToString();
-		Debug.Log("buying character id: " + tempCharacterID);
+		string productId = "com.ixbedor.mustdeliver.character" + currentCharacter.ToString();
+		Debug.Log("buying character id: " + productId);
 
 		//MISSAVE CHARACTER BUG FIX:
 		if (currentCharacter == 1)
 		{
 			// For characters 1, 2 and 15 the product id starts with "om." rather than the pattern
 			// above; these ids must stay as written to match what is sent to BuyCharacter.
-			tempCharacterID = "om.ixbedor.mustdeliver.character1";
+			productId = "om.ixbedor.mustdeliver.character1";
 		}
 
 		if (currentCharacter == 2)
 		{
-			tempCharacterID = "om.ixbedor.mustdeliver.character2";
+			productId = "om.ixbedor.mustdeliver.character2";
 		}
 
 		if (currentCharacter == 15)
 		{
-			tempCharacterID = "om.ixbedor.mustdeliver.character15";
+			productId = "om.ixbedor.mustdeliver.character15";
 		}
 		//END OF Bugfix
 
-		mdIAP.BuyCharacter(tempCharacterID);
+		mdIAP.BuyCharacter(productId);
 
 	}
 
@@ -789,13 +789,13 @@ public class ShopControllerScript : MonoBehaviour
 
 			SoundManagerScript.GetInstance().PlayUpgradeCharacter();
 			Debug.Log("SENDING EVENT UPGRADE");
-			var sampleParams = new Dictionary<string,object>();
-			sampleParams.Add("games_played", ObscuredPrefs.GetInt("gamesplayed"));
-			sampleParams.Add("games_since_last_upgrade", gamesSinceLastUpgrade);
-			sampleParams.Add("unlocked_characters", unlockedCharacters);
-			sampleParams.Add("upgraded_characters", upgradedCharacters);
+			var eventParams = new Dictionary<string,object>();
+			eventParams.Add("games_played", ObscuredPrefs.GetInt("gamesplayed"));
+			eventParams.Add("games_since_last_upgrade", gamesSinceLastUpgrade);
+			eventParams.Add("unlocked_characters", unlockedCharacters);
+			eventParams.Add("upgraded_characters", upgradedCharacters);
 
-			UnityEngine.Cloud.Analytics.UnityAnalytics.CustomEvent("Upgrading_Hero", sampleParams);
+			UnityEngine.Cloud.Analytics.UnityAnalytics.CustomEvent("Upgrading_Hero", eventParams);
 
 			// Baseline for the next upgrade's games_since_last_upgrade.
 			ObscuredPrefs.SetInt("lastUpgradeGamesPlayed", ObscuredPrefs.GetInt("gamesplayed"));

@@ -228,11 +228,11 @@ public class SoundManagerScript : MonoBehaviour
             int index = UnityEngine.Random.Range(0, zombieRunby.Length);
             Play(zombieRunby[index], 0.7f);
             zombieSoundAtOnce++;
-            Invoke("DecreseZombieRunby", 1);
+            Invoke("DecreaseZombieRunby", 1);
         }
     }
 
-    void DecreseZombieRunby()
+    void DecreaseZombieRunby()
     {
         zombieSoundAtOnce -= 1;
     }

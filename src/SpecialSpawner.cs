@@ -14,9 +14,9 @@ public class SpecialSpawner : MonoBehaviour {
 		 	// The same random offset shifts y as well, so items land 5 units before or after the
 		 	// next step.
 		 	float newY = transform.position.y + specialFrequency + xMovement;
-			Vector3 stuffToCreatePosition = new Vector3 (xMovement, newY, transform.position.z);
+			Vector3 specialItemPosition = new Vector3 (xMovement, newY, transform.position.z);
 			
-			Instantiate(specialItem , stuffToCreatePosition ,Quaternion.identity);
+			Instantiate(specialItem , specialItemPosition ,Quaternion.identity);
 			
 			// Moves the spawner one step upward so the player meets it again further on.
 			transform.Translate(0,specialFrequency,0);

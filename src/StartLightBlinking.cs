@@ -3,13 +3,13 @@ using UnityEngine;
 public class StartLightBlinking : MonoBehaviour {
     SpriteRenderer renderer; 
     float t = 0;
-    float seed;
+    float blinkWait;
 	// Use this for initialization
 	void Start () 
     {
         renderer = GetComponent<SpriteRenderer>();
         // The wait between blinks is random per light, so lights do not blink in sync.
-        seed = Random.Range(0f, 3f);
+        blinkWait = Random.Range(0f, 3f);
 	}
  
 	// Update is called once per frame
@@ -17,7 +17,7 @@ public class StartLightBlinking : MonoBehaviour {
     {
         t = t + Time.deltaTime;
        
-        if(t>seed)
+        if(t>blinkWait)
         {
             // Resetting to -1 adds one second to every wait after the first.
             t = -1f;
@@ -27,12 +27,12 @@ public class StartLightBlinking : MonoBehaviour {
 
     void Blink()
     {
-        // Off, on, off, on around half the seed; with a seed under 0.2 the first delay is
+        // Off, on, off, on around half the wait; with a wait under 0.2 the first delay is
         // negative.
-        Invoke("TurnOffLight", seed/2-0.1f);
-        Invoke("TurnOnLight", seed / 2);
-        Invoke("TurnOffLight", seed / 2 + 0.1f);
-        Invoke("TurnOnLight", 0.3f + seed / 2);
+        Invoke("TurnOffLight", blinkWait/2-0.1f);
+        Invoke("TurnOnLight", blinkWait / 2);
+        Invoke("TurnOffLight", blinkWait / 2 + 0.1f);
+        Invoke("TurnOnLight", 0.3f + blinkWait / 2);
     }
 
     void TurnOffLight()
