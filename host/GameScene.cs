@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class GameScene
 {
-    public const int Skins = 31;
+    static int Skins => AppSettings.CharactersAmount;
 
     public static void Build()
     {
